@@ -1,0 +1,30 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using Lanvania.Common.Settings.Data;
+
+namespace Lanvania.Common.Settings
+{
+    /// <summary>
+    /// Round-trips ObjectValue as XML; every runtime type a value can hold must appear in
+    /// KnownTypes, or serialization fails.
+    /// </summary>
+    public static class SettingXmlSerializer
+    {
+        public static string Serialize(ObjectValue objectToSerialize)
+        {
+            var serializer = new XmlSerializer(typeof (ObjectValue), ObjectValue.KnownTypes.ToArray());
+            var stringWriter = new StringWriter();
+            serializer.Serialize(stringWriter, objectToSerialize);
+            return stringWriter.ToString();
+        }
+
+        public static ObjectValue Deserialize(string serializedXml)
+        {
+            var deserializer = new XmlSerializer(typeof (ObjectValue), ObjectValue.KnownTypes.ToArray());
+            var stringReader = new StringReader(serializedXml);
+            // The as cast yields null instead of throwing if the result is not an ObjectValue.
+            return deserializer.Deserialize(stringReader) as ObjectValue;
+        }
+    }
+}
