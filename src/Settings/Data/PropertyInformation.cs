@@ -6,7 +6,6 @@ namespace Lanvania.Common.Settings.Data
     using System.Collections.Generic;
     using System.Linq;
 
-    using Lanvania.Common.Settings.Extensions;
     using Lanvania.Common.Settings.Validation;
 
     #endregion

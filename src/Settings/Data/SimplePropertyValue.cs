@@ -4,7 +4,6 @@ namespace Lanvania.Common.Settings.Data
     using System.Collections.Generic;
     using System.Linq;
 
-    using Lanvania.Common.Settings.Extensions;
     using Lanvania.Common.Settings.Validation;
 
     public class SimplePropertyValue : PropertyValue

@@ -1,0 +1,7 @@
+namespace Lanvania.Data.Runtime
+{
+    public enum WrittenLanguage
+    {
+        English
+    }
+}

@@ -1,0 +1,10 @@
+namespace Lanvania.Common
+{
+    /// <summary>
+    /// Maps a skill name to its id.
+    /// </summary>
+    public interface ISkillMap
+    {
+        int GetId(string name);
+    }
+}
