@@ -24,7 +24,8 @@ namespace Lanvania.Common.Networking
             private const double MinWaits = 1;
             private const double ms = 1000;
         /// <summary>
-        /// Constructor that initializes the RetryBackoff.  Starting value, startms, is the time in milliseconds that the first Next will return.
+        /// Constructor that initializes the RetryBackoff.  Starting value, startms, is the time in milliseconds that the first Next will return
+        /// (with a single step, the first Next already returns endms).
         /// 
         /// NumSteps is the number of times Next will be called until it returns endms.  After that, Next keeps returning endms.
         /// 
@@ -63,8 +64,8 @@ namespace Lanvania.Common.Networking
             if (_CurrentStep < this._NumSteps)
             {
                 // Maps steps 0 to NumSteps-1 linearly onto -boundary to +boundary. With boundary 6
-                // and 5 steps, x is -6, -3, 0, 3, 6.
-                var x = -_boundary + ((2 * _boundary * _CurrentStep) / (_NumSteps - 1));
+                // and 5 steps, x is -6, -3, 0, 3, 6. A single step is the last one, at +boundary.
+                var x = _NumSteps > 1 ? -_boundary + ((2 * _boundary * _CurrentStep) / (_NumSteps - 1)) : _boundary;
                 // The logistic value at -boundary, about 0.00247 for boundary 6. Subtracting it
                 // and dividing by (1 - 2*bottom) stretches the curve so t is exactly 0 at the
                 // first step and exactly 1 at the last.

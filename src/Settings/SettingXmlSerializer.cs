@@ -11,9 +11,13 @@ namespace Lanvania.Common.Settings
     /// </summary>
     public static class SettingXmlSerializer
     {
+        // Built once: each XmlSerializer made with extra types generates an assembly that is never
+        // unloaded.
+        private static readonly XmlSerializer _serializer = new XmlSerializer(typeof (ObjectValue), ObjectValue.KnownTypes.ToArray());
+
         public static string Serialize(ObjectValue objectToSerialize)
         {
-            var serializer = new XmlSerializer(typeof (ObjectValue), ObjectValue.KnownTypes.ToArray());
+            var serializer = _serializer;
             var stringWriter = new StringWriter();
             serializer.Serialize(stringWriter, objectToSerialize);
             return stringWriter.ToString();
@@ -21,7 +25,7 @@ namespace Lanvania.Common.Settings
 
         public static ObjectValue Deserialize(string serializedXml)
         {
-            var deserializer = new XmlSerializer(typeof (ObjectValue), ObjectValue.KnownTypes.ToArray());
+            var deserializer = _serializer;
             var stringReader = new StringReader(serializedXml);
             // The as cast yields null instead of throwing if the result is not an ObjectValue.
             return deserializer.Deserialize(stringReader) as ObjectValue;

@@ -120,6 +120,11 @@ namespace Lanvania.Common.Tests
             Assert.Equal(new[] { 3, 1, 2 }, back.Numbers);
             Assert.Equal(new[] { 8, 9 }, back.Children.Select(c => c.Count));
             Assert.Equal("last", back.Children[1].Name);
+
+            Func<int> serializerAssemblies = () => AppDomain.CurrentDomain.GetAssemblies().Count(a => a.IsDynamic && a.GetTypes().Any(t => t.Name == "XmlSerializationWriterObjectValue"));
+            var built = serializerAssemblies();
+            ThroughXml(outer);
+            Assert.Equal(built, serializerAssemblies());
         }
 
         [Fact]
@@ -220,6 +225,7 @@ namespace Lanvania.Common.Tests
             Assert.Equal("99", childCount.Value);
             Assert.Equal(4, SerializerWithLog.Deserialize<Outer>(original).Child.Count);
             Assert.Equal(8, original.Type.Properties.Count);
+            Assert.Equal(original.PropertyValues.Select(p => p.PropertyName), copy.Properties.Keys);
         }
 
         [Fact]
@@ -269,6 +275,7 @@ namespace Lanvania.Common.Tests
                 Assert.True(validator.IsValid(""));
                 Assert.False(validator.IsValid(3));
                 Assert.False(new PathValidator { AllowedExtensions = new[] { "txt" } }.IsValid(""));
+                Assert.True(new PathValidator().IsValid(log));
             }
             finally
             {

@@ -120,6 +120,7 @@ namespace Lanvania.Common.Tests
             Assert.Equal(new[] { 1000.0, 2310.1, 15500, 28689.9, 30000, 30000, 30000 }, waits.Select(w => Math.Round(w, 1)));
             Assert.Equal(15500, new RetryBackoff(1000, 5, 30000, 2).Next, 6);
             Assert.Equal(30000, new RetryBackoff(1000, 5, 30000, 5).Next, 6);
+            Assert.Equal(30000, new RetryBackoff(1000, 1, 30000).Next, 6);
             Assert.Throws<ArgumentException>(() => new RetryBackoff(1000, 5, 30000, 6));
         }
 

@@ -25,11 +25,6 @@ namespace Lanvania.Common.Settings.Data
             set
             {
                 _propertyValues = value;
-
-                // Properties is rebuilt only when the list is assigned, so items added to
-                // PropertyValues afterwards are not reflected in it. A null list throws here, and
-                // duplicate property names make ToDictionary throw.
-                Properties = value.ToDictionary(x => x.PropertyName, x => x.Value);
             }
         }
 
@@ -38,7 +33,12 @@ namespace Lanvania.Common.Settings.Data
         /// same data twice.
         /// </summary>
         [XmlIgnore]
-        public Dictionary<string, string> Properties { get; private set; }
+        public Dictionary<string, string> Properties
+        {
+            // Built on each read, so items added to PropertyValues after it was assigned are
+            // included. Duplicate property names make ToDictionary throw.
+            get { return _propertyValues.ToDictionary(x => x.PropertyName, x => x.Value); }
+        }
 
         /// <summary>
         /// Concrete types the XmlSerializer must be told about so it can handle the derived value,
@@ -79,8 +79,6 @@ namespace Lanvania.Common.Settings.Data
 
         public ObjectValue CopyObjectValue()
         {
-            // Assigning the empty list through the setter also resets Properties on the copy to an
-            // empty dictionary.
             var newObj = new ObjectValue
             {
                 Type = Type.CopyObjectType(),
@@ -91,8 +89,6 @@ namespace Lanvania.Common.Settings.Data
 
             foreach (PropertyValue propVal in this.PropertyValues)
             {
-                // Add goes to the list directly, so the copy's Properties dictionary stays empty
-                // after this loop.
                 newObj.PropertyValues.Add(propVal.Copy());
             }
 

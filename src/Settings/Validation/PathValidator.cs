@@ -4,7 +4,8 @@ using System.Linq;
 namespace Lanvania.Common.Settings.Validation
 {
     /// <summary>
-    /// A path passes only if it is a string, has an allowed extension and names an existing file.
+    /// A path passes only if it is a string, has an allowed extension (any, when none are set) and
+    /// names an existing file.
     /// </summary>
     public class PathValidator : ValidatorBase
     {
@@ -23,7 +24,7 @@ namespace Lanvania.Common.Settings.Validation
                 return AllowEmpty;
 
             // Compared without a leading dot and ignoring case, so ".TXT" matches "txt".
-            if (!AllowedExtensions.Any(x => x.TrimStart('.').Equals(Path.GetExtension(path).TrimStart('.'), System.StringComparison.InvariantCultureIgnoreCase)))
+            if (AllowedExtensions != null && !AllowedExtensions.Any(x => x.TrimStart('.').Equals(Path.GetExtension(path).TrimStart('.'), System.StringComparison.InvariantCultureIgnoreCase)))
                 return false;
 
             // Checked last; the result changes as files appear or disappear.
