@@ -70,8 +70,8 @@ namespace Lanvania.Common.Networking
                 // and dividing by (1 - 2*bottom) stretches the curve so t is exactly 0 at the
                 // first step and exactly 1 at the last.
                 var bottomofT = (1.0 / (1.0 + Math.Exp(Math.Abs(_boundary))));
-                var floating = 1.0 / (1.0 + Math.Exp(-x));
-                var t = (floating - bottomofT) / (1.0 - 2.0 * bottomofT);
+                var logistic = 1.0 / (1.0 + Math.Exp(-x));
+                var t = (logistic - bottomofT) / (1.0 - 2.0 * bottomofT);
                 // Example: start 1000, end 30000, 5 steps gives about 1000, 2311, 15500, 28689 and
                 // 30000 ms.
                 this._Currentms = (double)(t * (this._Endms - this._Startms) + this._Startms);

@@ -35,7 +35,7 @@ namespace Lanvania.Common.Settings
             return serialized;
         }
 
-        public static object Deserialize(Type targetType, ObjectValue serializedData, IPreLogger _log = null)
+        public static object Deserialize(Type targetType, ObjectValue serializedData, IPreLogger log = null)
         {
             // The check accepts either the full name or only the last dot-separated segment, so
             // data written from a type in another namespace still matches a target type with the
@@ -47,7 +47,7 @@ namespace Lanvania.Common.Settings
 
             var settingObj = Activator.CreateInstance(targetType);
 
-            PopulateObject(targetType, settingObj, serializedData, _log);
+            PopulateObject(targetType, settingObj, serializedData, log);
 
             return settingObj;
         }

@@ -189,16 +189,16 @@ namespace Lanvania.Common.Settings.Data
         public override bool Merge(PropertyValue valueToMerge, bool onlyMergeReplaceLocal, IPreLogger log = null)
         {
             // A value of a different PropertyValue subtype is never merged and returns false.
-            var ub = valueToMerge as ListPropertyValue;
+            var listToMerge = valueToMerge as ListPropertyValue;
 
-            if (ub != null)
+            if (listToMerge != null)
             {
-                if (NormalMerge(ub, onlyMergeReplaceLocal) || ReplaceOnlyMerge(ub, onlyMergeReplaceLocal))
+                if (NormalMerge(listToMerge, onlyMergeReplaceLocal) || ReplaceOnlyMerge(listToMerge, onlyMergeReplaceLocal))
                 {
                     // Each element is copied, so later changes to the incoming list do not reach
                     // this one. A null incoming Values throws. Behavior is not merged here; that
                     // is MergeBehavior's job.
-                    this.Values = ub.Values.Select(x => x.Copy()).ToList();
+                    this.Values = listToMerge.Values.Select(x => x.Copy()).ToList();
                     return true;
                 }
             }
@@ -268,14 +268,14 @@ namespace Lanvania.Common.Settings.Data
         /// <returns></returns>
         public override bool Merge(PropertyValue valueToMerge, bool onlyMergeReplaceLocal, IPreLogger log = null)
         {
-            var ub = valueToMerge as ObjectPropertyValue;
+            var objectToMerge = valueToMerge as ObjectPropertyValue;
 
-            if (ub != null)
+            if (objectToMerge != null)
             {
-                if (NormalMerge(ub, onlyMergeReplaceLocal) || ReplaceOnlyMerge(ub, onlyMergeReplaceLocal))
+                if (NormalMerge(objectToMerge, onlyMergeReplaceLocal) || ReplaceOnlyMerge(objectToMerge, onlyMergeReplaceLocal))
                 {
                     // Replaces the whole object with a copy, discarding any local property values.
-                    ValueInfo = ub.ValueInfo.CopyObjectValue();
+                    ValueInfo = objectToMerge.ValueInfo.CopyObjectValue();
                     return true;
                 }
                 else
@@ -283,7 +283,7 @@ namespace Lanvania.Common.Settings.Data
                     // When this level does not replace, the incoming ObjectValue is passed down
                     // with the same flag and logger, and its result is returned. A null ValueInfo
                     // on either side throws.
-                    return ValueInfo.Merge(ub.ValueInfo, onlyMergeReplaceLocal, log);
+                    return ValueInfo.Merge(objectToMerge.ValueInfo, onlyMergeReplaceLocal, log);
                 }
 
             }
