@@ -74,7 +74,7 @@ namespace Lanvania.Common.Networking
                 var t = (logistic - bottomofT) / (1.0 - 2.0 * bottomofT);
                 // Example: start 1000, end 30000, 5 steps gives about 1000, 2311, 15500, 28689 and
                 // 30000 ms.
-                this._Currentms = (double)(t * (this._Endms - this._Startms) + this._Startms);
+                this._Currentms = t * (this._Endms - this._Startms) + this._Startms;
                 _CurrentStep++;
             }
         }

@@ -12,7 +12,7 @@ namespace Lanvania.Common.Settings
 {
     public static class SerializerWithLog
     {
-        public static Data.ObjectValue Serialize(object objectToSerialize)
+        public static ObjectValue Serialize(object objectToSerialize)
         {
             var type = objectToSerialize.GetType();
 
@@ -27,7 +27,7 @@ namespace Lanvania.Common.Settings
                             {
                                 PropertyValues = new List<PropertyValue>(),
                                 Type = objectType,
-                                Description = SerializerWithLog.GetDescription(type)
+                                Description = GetDescription(type)
                             };
 
             PopulateObjectValue(serialized, objectToSerialize);
@@ -289,7 +289,7 @@ namespace Lanvania.Common.Settings
         /// </summary>
         private static string GetDescription(Type type)
         {
-            var attribs = type.GetCustomAttributes(typeof(Lanvania.Common.Settings.DescriptionAttribute), true).OfType<Lanvania.Common.Settings.DescriptionAttribute>();
+            var attribs = type.GetCustomAttributes(typeof(DescriptionAttribute), true).OfType<DescriptionAttribute>();
 
             if (attribs.Count() > 0)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Lanvania.Common.Logging;
 using Lanvania.Common.Settings.Data;
 
 namespace Lanvania.Common.Settings
@@ -102,7 +101,7 @@ namespace Lanvania.Common.Settings
             PropertyInfo propertyInfo = _settingPropertyLookup[settingName];
             // Deserializes to the property's declared type, then goes through the object overload
             // so the setting is marked initialized.
-            object deserializedValue = SerializerWithLog.Deserialize(propertyInfo.PropertyType, value, (IPreLogger)null);
+            object deserializedValue = SerializerWithLog.Deserialize(propertyInfo.PropertyType, value, null);
             SetValue(settingName, deserializedValue);
         }
 

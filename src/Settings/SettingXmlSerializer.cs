@@ -17,18 +17,16 @@ namespace Lanvania.Common.Settings
 
         public static string Serialize(ObjectValue objectToSerialize)
         {
-            var serializer = _serializer;
             var stringWriter = new StringWriter();
-            serializer.Serialize(stringWriter, objectToSerialize);
+            _serializer.Serialize(stringWriter, objectToSerialize);
             return stringWriter.ToString();
         }
 
         public static ObjectValue Deserialize(string serializedXml)
         {
-            var deserializer = _serializer;
             var stringReader = new StringReader(serializedXml);
             // The as cast yields null instead of throwing if the result is not an ObjectValue.
-            return deserializer.Deserialize(stringReader) as ObjectValue;
+            return _serializer.Deserialize(stringReader) as ObjectValue;
         }
     }
 }

@@ -233,8 +233,7 @@ namespace Lanvania.Common.Settings.Data
         {
             // Each PropertyInformation is copied through its own Copy, so the copy shares no
             // property list with this type. A null Properties throws.
-            var th = new ObjectType() { AssemblyName = this.AssemblyName, Classification = this.Classification, IsEnum = this.IsEnum, TypeName = this.TypeName, ValidValues = this.ValidValues == null ? this.ValidValues : this.ValidValues.ToList(), Properties = this.Properties.Select(x => x.Copy()).ToList() };
-            return th;
+            return new ObjectType() { AssemblyName = this.AssemblyName, Classification = this.Classification, IsEnum = this.IsEnum, TypeName = this.TypeName, ValidValues = this.ValidValues == null ? this.ValidValues : this.ValidValues.ToList(), Properties = this.Properties.Select(x => x.Copy()).ToList() };
         }
     }
 }
